@@ -231,6 +231,19 @@ public static class Scenes
         worker.AddComponent<NavMeshAgent>();
         Inspector(worker.AddComponent<OfficeWorkerDataModel>(), "myPathNodes", route);
         Inspector(worker.AddComponent<OfficeWorkerStateMachine>(), "radArea", radZone);
+
+        if (buildIndex == 2)
+        {
+            string[] panels = { "CameraAnglePanel", "InteractableObjectsPanel", "LampPanel", "SwitchPanel", "RadiationPanel", "MicrowavePanel", "SecurityGuardPanel" };
+            securityGuard.tutorialPanels = new GameObject[panels.Length];
+            for (int i = 0; i < panels.Length; i++)
+            {
+                GameObject trigger = Make(panels[i].Replace("Panel", "Tutorial"));
+                trigger.AddComponent<BoxCollider>();
+                Inspector(trigger.AddComponent<TutorialPanelTrigger>(), "panelName", panels[i]);
+                securityGuard.tutorialPanels[i] = trigger;
+            }
+        }
     }
 
     static void RoofScene()

@@ -107,7 +107,7 @@ public class CameraCycle : MonoBehaviour
             // The shown building groups depend only on cameraNumber 1 to 4; other values leave
             // them as they were.
             BackLeftBuildings.SetActive(true);
-            FrontRightBuildings.SetActive(true);
+            BackRightBuildings.SetActive(true);
             FrontLeftBuildings.SetActive(false);
             FrontRightBuildings.SetActive(false);
         }

@@ -109,6 +109,9 @@ public class GameController : MonoBehaviour
         }
 
 
+        // Counts only while time runs, so paused and frozen time is not played time.
+        TotalTimePlayed += Time.deltaTime;
+
         RestartLevel();
         PauseGame();
     }

@@ -170,16 +170,12 @@ public class GameUIController : MonoBehaviour
             // Time stops until a panel button sets timeScale again.
             Time.timeScale = 0.0f; // 0 time
 
-            // This check runs in the same frame as LoadScene, before the new scene is active.
-            if(SceneManager.GetActiveScene().buildIndex == 13)
-            {
-
-                radBar.fillAmount = 0.0f;
-                BLUIController.BLGameTimer = 60.0f;
-                // An infinite timer never reaches the 10-second warning or zero, so the guard is
-                // not released on these scenes.
-                gameTimer = Mathf.Infinity;
-            } 
+            // Reset in this same frame, so the full bar loads the bonus level only once.
+            radBar.fillAmount = 0.0f;
+            BLUIController.BLGameTimer = 60.0f;
+            // An infinite timer never reaches the 10-second warning or zero, so the guard is
+            // not released on these scenes.
+            gameTimer = Mathf.Infinity;
 
         }
 

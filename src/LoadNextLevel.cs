@@ -84,6 +84,7 @@ public class LoadNextLevel : MonoBehaviour
             if (SceneManager.GetActiveScene().buildIndex == 9)
             {
                 SceneManager.LoadScene(10);
+                GameController.gController.Save();
             }
 
             if (SceneManager.GetActiveScene().buildIndex == 10)
