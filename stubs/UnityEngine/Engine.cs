@@ -86,17 +86,9 @@ namespace UnityEngine
         /// <summary>
         /// The pair gets no more contact messages.
         /// </summary>
-        public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true)
+        public static void IgnoreCollision(Collider collider1, Collider collider2)
         {
-            if (ignore)
-            {
-                ignored.Add((collider1, collider2));
-            }
-            else
-            {
-                ignored.Remove((collider1, collider2));
-                ignored.Remove((collider2, collider1));
-            }
+            ignored.Add((collider1, collider2));
         }
 
         internal static bool Ignored(Collider a, Collider b)
