@@ -11,7 +11,8 @@ namespace UnityEngine
         public virtual string name { get; set; }
 
         /// <summary>
-        /// Done at the end of the frame, or t seconds of game time later.
+        /// A game object goes with its children at the end of the frame, or t seconds of game time
+        /// later; the scripts destroy nothing else.
         /// </summary>
         public static void Destroy(Object obj, float t = 0f)
         {
