@@ -111,14 +111,7 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
-            foreach (Component c in components)
-            {
-                if (c is T t)
-                {
-                    return t;
-                }
-            }
-            return default;
+            return (T)(object)GetComponent(typeof(T));
         }
 
         public Component GetComponent(System.Type type)
