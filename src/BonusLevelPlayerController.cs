@@ -54,29 +54,29 @@ public class BonusLevelPlayerController : MonoBehaviour
     /* Player movement when w,a,s,d keys is pressed, only best used for top down spaces */
     private void PlayerMovement() 
     {
-        // Translate works in local space by default, so the step follows the current facing.
+        // Each key moves the player along the world axis it turns them to face.
         // During a stun moveSpeed is 0, so keys do not move the player.
         if (Input.GetKey(KeyCode.W) || Input.GetKey(KeyCode.UpArrow))
         {
-            transform.Translate(Vector3.forward * Time.deltaTime * moveSpeed);
+            transform.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.World);
             if (!hasCollided)
                 gameObject.transform.rotation = Quaternion.Euler(0, 0, 0);
         }
         if (Input.GetKey(KeyCode.S) || Input.GetKey(KeyCode.DownArrow))
         {
-            transform.Translate(-Vector3.forward * Time.deltaTime * moveSpeed);
+            transform.Translate(-Vector3.forward * Time.deltaTime * moveSpeed, Space.World);
             if (!hasCollided)
                 gameObject.transform.rotation = Quaternion.Euler(0, 180f, 0);
         }
         if (Input.GetKey(KeyCode.A) || Input.GetKey(KeyCode.LeftArrow))
         {
-            transform.Translate(-Vector3.right * Time.deltaTime * moveSpeed);
+            transform.Translate(-Vector3.right * Time.deltaTime * moveSpeed, Space.World);
             if (!hasCollided)
                 gameObject.transform.rotation = Quaternion.Euler(0, -90, 0);
         }
         if (Input.GetKey(KeyCode.D) || Input.GetKey(KeyCode.RightArrow))
         {
-            transform.Translate(Vector3.right * Time.deltaTime * moveSpeed);
+            transform.Translate(Vector3.right * Time.deltaTime * moveSpeed, Space.World);
             if (!hasCollided)
                 gameObject.transform.rotation = Quaternion.Euler(0, 90, 0);
         }

@@ -50,6 +50,6 @@ public class PlayerStartExplode : MonoBehaviour
 
     public void PlayChargeSound()
     {
-        chargeSound.Stop();
+        chargeSound.Play();
     }
 }

@@ -81,8 +81,6 @@ public class SecurityGuard : MonoBehaviour
             GameController.gController.CaptureCounter++;
             alarmAS.Stop();
             CaughtPanel.SetActive(true);
-            // Clears the flag so the alarm can play again in the next run.
-            GameUIController.gUIController.alarmHasPlayed = false;
             playerCaught = true;
         }
     }

@@ -62,6 +62,29 @@ public class BonusAndRoofTests
     }
 
     [Fact]
+    public void ContactsMadeWhileTimeIsStoppedWaitUntilItRuns()
+    {
+        using Play play = new Play();
+        play.ToMenu();
+        play.Do("click MainMenuUIController.StartNewGamePanelConfirm", "touch Player CameraAngleTutorial");
+        play.FlipSwitchAndTakeLift();
+        Assert.Equal(2, Play.Scene);
+        Assert.False(System.IO.File.Exists(play.SaveFile));
+        Assert.False(Play.Active("CameraAnglePanel"));
+        play.Do("click GameUIController.WelcomePanelContinueButton");
+        Assert.True(Play.Active("CameraAnglePanel"));
+
+        // After a loss, time never runs again in the bonus level, so the win trigger does nothing.
+        play.Do("click GameUIController.CameraAngleContinueButton", "touch Player RadZone", "wait 3",
+            "click UIController.StartLevel", "wait 60.1", "touch BLPlayer WinTrigger");
+        Assert.True(Play.Active("LosePanel"));
+        Assert.False(Play.Active("WinPanel"));
+        play.Do("click UIController.LoseContinueButton");
+        Assert.Equal(2, Play.Scene);
+        Assert.False(Play.Active("WinPanel"));
+    }
+
+    [Fact]
     public void BonusPlayerMovesIsStunnedShakesTheCameraAndFillsTheProgressBar()
     {
         using Play play = new Play();
@@ -94,6 +117,14 @@ public class BonusAndRoofTests
         play.Do("wait 2");
         Assert.Equal(1.3f, Play.Get<BonusLevelPlayerController>("BLPlayer").moveSpeed);
         Assert.Equal(90f, player.eulerAngles.y, 2);
+
+        // Once the stun is over, D moves the player towards the win trigger and fills the bar.
+        start = player.position;
+        float filled = Play.Get<Image>("ProgressBar").fillAmount;
+        play.Do("hold D", "wait 1", "release D");
+        Assert.Equal(start.x + 1.3f, player.position.x, 2);
+        Assert.Equal(start.z, player.position.z, 4);
+        Assert.True(Play.Get<Image>("ProgressBar").fillAmount > filled);
     }
 
     static void AssertFacing(float expected, Transform pedestrian)
@@ -107,7 +138,9 @@ public class BonusAndRoofTests
     {
         using Play play = new Play();
         play.ToBonusLevel();
-        // Time stands still under the explain panel, so nothing but the hits turns them.
+        // A pedestrian first turns by itself after a pause of more than 1 s, so for these few
+        // frames nothing but the hits turns them.
+        play.Do("click UIController.StartLevel");
         Transform first = Play.Object("Pedestrian1").transform;
         float facing = first.eulerAngles.y;
         play.Do("bump Pedestrian1 NorthWall");
@@ -122,7 +155,7 @@ public class BonusAndRoofTests
 
         Transform third = Play.Object("Pedestrian3").transform;
         Vector3 start = third.position;
-        play.Do("click UIController.StartLevel", "wait 1");
+        play.Do("wait 1");
         Vector3 walked = third.position - start;
         Assert.Equal(1f, System.MathF.Sqrt(Vector3.Dot(walked, walked)), 1);
 
@@ -151,8 +184,10 @@ public class BonusAndRoofTests
         Assert.True(charge.isPlaying);
         play.Do("click C4Script.MakePlayerRun");
         Assert.True((bool)Play.Get<Animator>("RoofPlayer").parameters["ChargePlaced"]);
-        play.Do("click PlayerStartExplode.PlayChargeSound");
+        play.Do("wait 2");
         Assert.False(charge.isPlaying);
+        play.Do("click PlayerStartExplode.PlayChargeSound");
+        Assert.True(charge.isPlaying);
 
         GameObject explosions = Play.Object("Explosions");
         play.Do("click PlayerStartExplode.StartExplosions");

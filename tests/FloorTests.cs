@@ -122,6 +122,7 @@ public class FloorTests
         play.Do("touch SecurityGuard Player");
         Assert.Equal(0f, Time.timeScale);
         Assert.True(Play.Active("CaughtPanel"));
+        Assert.False(Play.Get<AudioSource>("SecurityGuard").isPlaying);
         Assert.Equal(1, GameController.gController.CaptureCounter);
         Assert.True(Play.Get<SecurityGuard>("SecurityGuard").playerCaught);
 

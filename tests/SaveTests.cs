@@ -26,7 +26,8 @@ public class SaveTests
         Assert.True(game.hasSaved);
         Assert.Equal(3, game.currentLevel);
         Assert.Equal(1, game.ResetCounter);
-        Assert.Equal(saved.GetProperty("TotalTimePlayed").GetSingle(), game.TotalTimePlayed, 2);
+        // The menu's first frame is counted on top of the time read back.
+        Assert.Equal(saved.GetProperty("TotalTimePlayed").GetSingle(), game.TotalTimePlayed, 0.05f);
     }
 
     [Fact]

@@ -4,6 +4,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    public enum Space
+    {
+        World,
+        Self
+    }
+
     public class Transform : Component
     {
         Transform parentTransform;
@@ -60,7 +66,15 @@ namespace UnityEngine
         /// </summary>
         public void Translate(Vector3 translation)
         {
-            position += rotation * translation;
+            Translate(translation, Space.Self);
+        }
+
+        /// <summary>
+        /// Moves along the world axes, or in local space along the current facing.
+        /// </summary>
+        public void Translate(Vector3 translation, Space relativeTo)
+        {
+            position += relativeTo == Space.World ? translation : rotation * translation;
         }
 
         public void Translate(float x, float y, float z)
