@@ -14,7 +14,7 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         /// <summary>
-        /// Done at the end of the frame.
+        /// Done at the end of the frame, or, when asked for between frames, at the start of the next.
         /// </summary>
         public static void LoadScene(int sceneBuildIndex)
         {
