@@ -27,13 +27,13 @@ public class DeskMovement : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-     
+        deskRB = gameObject.GetComponent<Rigidbody>();
 	}
 
     /* Adjusts the rigidbody for desk upon restart of level */
     private void OnLevelWasLoaded()
     {
-        // deskRB is assigned only here, and the collision handlers below depend on it being set.
+        // deskRB is also assigned in Start, so a desk that gets no load message still has it.
         deskRB = gameObject.GetComponent<Rigidbody>();
         deskRB.constraints = notTouched;
 
@@ -62,16 +62,16 @@ public class DeskMovement : MonoBehaviour
             }
 
             // if player is moving left, constrain them and don't let them spin
-            if (Vector3.Dot(this.gameObject.transform.right, other.transform.right) == 1f)
+            if (Mathf.Approximately(Vector3.Dot(this.gameObject.transform.right, other.transform.right), 1f))
             {
                 deskRB.constraints = RigidbodyConstraints.FreezePositionX | killRotation | killYPosition;
             }
 
             // if player is moving right, constrain them and don't let them spin
-            if (Vector3.Dot(this.gameObject.transform.right, -other.transform.right) == 1f)
+            if (Mathf.Approximately(Vector3.Dot(this.gameObject.transform.right, -other.transform.right), 1f))
             {
-                // Same as above with the player's right axis reversed, i.e. the axes are exactly
-                // opposite.
+                // Same as above with the player's right axis reversed, i.e. the axes are opposite
+                // (Approximately allows for rounding in turned axes).
                 deskRB.constraints = RigidbodyConstraints.FreezePositionX | killRotation | killYPosition;
             }
         }

@@ -33,9 +33,9 @@ public class ElevatorSwitch : MonoBehaviour
 
     private void PlayerInteraction()
     {
-        // GetKeyDown is true for only one frame, so the key press must land in a frame when
-        // OnTriggerStay also runs. switchFlipped keeps the sound and recolouring from repeating.
-        if (Input.GetKeyDown(KeyCode.Space) && !switchFlipped)
+        // GetKey stays true while Space is held, so the press is seen on the next physics step even
+        // when its frame had none. switchFlipped keeps the sound and recolouring from repeating.
+        if (Input.GetKey(KeyCode.Space) && !switchFlipped)
         {
             // Using .material makes a copy of the material for this renderer, so only this switch
             // and this light turn green.

@@ -137,9 +137,9 @@ public class GameUIController : MonoBehaviour
         timerText.text = gameTimer.ToString("F2");
 
 
-        // The window is 0.3 s wide, so the warning fires on whichever frames fall between 10.6 and
-        // 10.3 s remaining.
-        if (gameTimer <= 10.6f && gameTimer >= 10.3f)
+        // The window is 0.3 s wide, so the warning starts on the first frame between 10.6 and 10.3 s
+        // remaining; the 10Seconds bool keeps it from restarting until a load or zero clears it.
+        if (gameTimer <= 10.6f && gameTimer >= 10.3f && !TimerPanel.GetComponent<Animator>().GetBool("10Seconds"))
         {
             gameObject.GetComponent<AudioSource>().Play();
             TimerPanel.GetComponent<Animator>().SetBool("10Seconds", true);

@@ -59,10 +59,10 @@ public class OfficeWorkerStateMachine : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.tag == "PathNode")
+        if (other.gameObject.tag == "PathNode" && other.transform == theOfficeWorker.GetMyPathNodes()[theOfficeWorker.GetPathIndex()])
         {
-            // Each node the worker touches moves it on to the next index; the worker does not
-            // check which node it touched.
+            // Only the node the worker is heading for moves it on to the next index; other
+            // workers' nodes and its own earlier ones are passed through.
             theOfficeWorker.ModifyPathIndex(1);
 
             // Wraps back to the start once the index passes the last node, so with 4 nodes the

@@ -34,6 +34,8 @@ public class PedestrianStateMachine : MonoBehaviour
 
         // set the pedestrians default state to patrol
         SetState(PedestrianStates.PATROL);
+        // random amount of time for pedestrian to move, drawn once per patrol
+        patrolTime = Random.Range(thePedestrian.GetMinPatrolTime(), thePedestrian.GetMaxPatrolTime());
 
         // makes the pedestrian face a random direction
         Vector3 temp = transform.eulerAngles;
@@ -109,10 +111,7 @@ public class PedestrianStateMachine : MonoBehaviour
     /* When pedestrian is IDLE, give them a random amount of time to stay idle and display a thinking emoji */
     private void StateIdle() 
     {
-        // a random amount of time for pedestrian to stand still
-        pauseTime = Random.Range(thePedestrian.GetMinPauseTime(), thePedestrian.GetMaxPauseTime());
-        // pauseTime is drawn anew each frame. The state ends on the first frame the pause timer
-        // exceeds that frame's draw, so a pause lasts more than 1 s and at most about 5 s.
+        // pauseTime is drawn once as the pause starts, so a pause lasts from 1 to 5 s.
         DisplayMessage();
         gameObject.transform.position = transform.position;
 
@@ -122,6 +121,7 @@ public class PedestrianStateMachine : MonoBehaviour
             SetState(PedestrianStates.PATROL);
             // The patrol clock starts when PATROL is entered, not when the last patrol ended.
             thePedestrian.ResetPatrolTimer();
+            patrolTime = Random.Range(thePedestrian.GetMinPatrolTime(), thePedestrian.GetMaxPatrolTime());
 
             // makes the pedestrian face a random direction
             Vector3 temp = transform.eulerAngles;
@@ -134,8 +134,6 @@ public class PedestrianStateMachine : MonoBehaviour
     /* When pedestrian is PATROL, give them a random amount of time to move forward */
     private void StatePatrol() 
     {
-        // random amount of time for pedestrian to move
-        patrolTime = Random.Range(thePedestrian.GetMinPatrolTime(), thePedestrian.GetMaxPatrolTime());
         DisplayMessage();
         // Moves along local x at 1 unit per second.
         gameObject.transform.Translate(1f * Time.deltaTime, 0, 0);
@@ -146,6 +144,8 @@ public class PedestrianStateMachine : MonoBehaviour
             SetState(PedestrianStates.IDLE);
             // Starts the idle clock at the switch so the pause is measured from now.
             thePedestrian.ResetPauseTimer();
+            // a random amount of time for pedestrian to stand still
+            pauseTime = Random.Range(thePedestrian.GetMinPauseTime(), thePedestrian.GetMaxPauseTime());
         }
     }
 

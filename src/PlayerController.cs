@@ -151,14 +151,14 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// GetKeyDown in OnTriggerStay only sees the press on a physics step that falls in the same
-    /// frame, so some presses can be missed.
+    /// GetKey stays true while Space is held, so OnTriggerStay sees the press on the next physics
+    /// step even when its frame had none.
     /// </summary>
     private void OnTriggerStay(Collider other)
     {
         if (other.gameObject.tag == "Microwave")
         {
-            if(Input.GetKeyDown(KeyCode.Space))
+            if(Input.GetKey(KeyCode.Space))
             {
                 // Only one item is worn at a time, so putting on a microwave takes off the
                 // lampshade.
@@ -178,7 +178,7 @@ public class PlayerController : MonoBehaviour
 
         if (other.gameObject.tag == "LampShade")
         {
-            if(Input.GetKeyDown(KeyCode.Space))
+            if(Input.GetKey(KeyCode.Space))
             {
                 if(playersMicrowave.activeInHierarchy)
                 {

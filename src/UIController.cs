@@ -69,10 +69,10 @@ public class UIController : MonoBehaviour
             timerText.text = BLGameTimer.ToString("F2"); // format for 2 decimal places
 
             // when the game timer reaches 10 seconds the background music will change and play faster
-            if (BLGameTimer <= 10.3f && BLGameTimer >= 10.0f)
+            if (BLGameTimer <= 10.3f && BLGameTimer >= 10.0f && !gameObject.GetComponent<AudioSource>().isPlaying)
             {
                 // The 10.3–10.0 window is 0.3 s wide, so some frame lands in it even at low frame
-                // rates.
+                // rates; the music starts on the first such frame and is not restarted.
                 gameObject.GetComponent<AudioSource>().Play();
             }
 

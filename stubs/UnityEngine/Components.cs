@@ -105,6 +105,12 @@ namespace UnityEngine
             parameters[name] = value;
         }
 
+        public bool GetBool(string name)
+        {
+            object value;
+            return parameters.TryGetValue(name, out value) && (bool)value;
+        }
+
         public void SetTrigger(string name)
         {
             parameters[name] = true;

@@ -155,6 +155,14 @@ namespace UnityEngine
         public const float Infinity = float.PositiveInfinity;
         public const float Deg2Rad = MathF.PI / 180f;
         public const float Rad2Deg = 180f / MathF.PI;
+
+        /// <summary>
+        /// Equal to about a millionth of the larger value, so rounding does not count.
+        /// </summary>
+        public static bool Approximately(float a, float b)
+        {
+            return MathF.Abs(a - b) <= 1e-6f * MathF.Max(1f, MathF.Max(MathF.Abs(a), MathF.Abs(b)));
+        }
     }
 
     public static class Random
