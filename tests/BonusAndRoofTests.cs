@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 21 to 24: the street bonus level, its player and pedestrians, and the roof.
+/// The street bonus level, its player and pedestrians, and the roof.
 /// </summary>
 public class BonusAndRoofTests
 {

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 8 to 20: the floors' HUD, player, camera, guard, restart, pause, worn items, radiation,
+/// The floors' HUD, player, camera, guard, restart, pause, worn items, radiation,
 /// lifts, office worker, desks and the floor-1 tutorial.
 /// </summary>
 public class FloorTests

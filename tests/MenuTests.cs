@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 7: start screen, intro, main menu, new game, continue, options and music.
+/// Start screen, intro, main menu, new game, continue, options and music.
 /// </summary>
 public class MenuTests
 {

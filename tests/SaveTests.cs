@@ -3,7 +3,7 @@ using System.Text.Json;
 using Xunit;
 
 /// <summary>
-/// Job 25: the save file is written, read back, and left alone when unreadable or empty.
+/// The save file is written, read back, and left alone when unreadable or empty.
 /// </summary>
 public class SaveTests
 {
